@@ -64,7 +64,7 @@ public class HeartDisplaySystem : MonoBehaviour {
 				GUI.Label (new Rect ((playerNeedsHelp?0:Screen.width/2),0.0f,Screen.width/2,Screen.height),"Game\nOver", textMessageStyle);
 				// The countdown is read from the fallen player's slot, rounded up, so 0.2s left
 				// shows "1 seconds".
-				GUI.Label (new Rect ((playerNeedsHelp?Screen.width/2:0),0.0f,Screen.width/2,Screen.height),"Be quick!\nRescue the other player in "+Mathf.Ceil(playerNeedsHelp?rescueTimeRemaining[1]:rescueTimeRemaining[0])+" seconds!", hintMessageStyle);
+				GUI.Label (new Rect ((playerNeedsHelp?Screen.width/2:0),0.0f,Screen.width/2,Screen.height),"Be quick!\nRescue the other player in "+Mathf.Ceil(playerNeedsHelp?rescueTimeRemaining[0]:rescueTimeRemaining[1])+" seconds!", hintMessageStyle);
 			} else {
 				// Game Over
 				GUI.DrawTexture(new Rect(0.0f,0.0f,Screen.width,Screen.height), dimmerColor);

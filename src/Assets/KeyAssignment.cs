@@ -29,9 +29,8 @@ namespace Assets {
 		}
 
 		public void SetKeyCode (KeyFunctions function, KeyCode key) {
-			// Dictionary.Add throws if the function already has a key, and all four are set in the
-			// constructor, so this cannot replace an existing key.
-			keys.Add (function, key);
+			// Replaces the key that the constructor set for this function
+			keys[function] = key;
 		}
 
 		public enum KeyFunctions {UpMove, DownMove, RightMove, LeftMove};
