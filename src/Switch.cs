@@ -26,7 +26,7 @@ public class Switch : MonoBehaviour {
 	void OnTriggerExit(Collider other) {
 		// If the player leaves the switch, it ought to be deactivated
 		// only if the switch is required to be constantly pressed 
-		if (requireConstantPressing) {
+		if (requireConstantPressing && other.CompareTag ("Player")) {
 			// The count only changes here when constant pressing is required, so the count can go
 			// wrong if this flag is turned off while players are standing on the switch.
 			playersOnSwitch--;

@@ -193,6 +193,13 @@ public class RoomTests {
 	public void AConstantlyPressedSwitchTurnsOffOnlyWhenTheLastOfTwoPlayersLeaves () {
 		Room room = Play ("D 10", "LeftArrow 44", "W UpArrow 30");
 		Assert.Equal ("on", Material (room.switch1));
+		// A box pushed over the switch and off it again is no player leaving
+		GameObject box = new GameObject ("Box");
+		box.AddComponent<Collider> ();
+		box.transform.position = At (room.switch1);
+		room.Play ("1");
+		box.transform.position = new Vector3 (0, 0, -2);
+		room.Play ("1");
 		room.Play ("S 15");
 		Assert.Equal ("on", Material (room.switch1));
 		room.Play ("DownArrow 15");
