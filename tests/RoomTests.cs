@@ -148,7 +148,7 @@ public class RoomTests {
 		Assert.Equal (-2, At (room.player1).z, 3);
 	}
 
-	// The rules that the jobs rest on
+	// The rules and error paths beneath what the tests above play
 
 	[Fact]
 	public void PlayersStayWithin4_75AndCamerasStopFollowingAt4_5 () {
